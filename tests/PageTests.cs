@@ -25,7 +25,7 @@ namespace BindingXML.Tests
             }
             var app = new App();
             app.Start(new Uri(folder));
-            Do(() => { });
+            Deployment.Current.Dispatcher.Run();
             return (Page)app.RootVisual;
         }
 
