@@ -133,8 +133,7 @@ namespace BindingXML
             }
             private void sampleButton_MouseLeave(object sender, MouseEventArgs e)
             {
-                HyperlinkButton hyperlinkButton = new HyperlinkButton();
-                hyperlinkButton = (HyperlinkButton)sender;
+                HyperlinkButton hyperlinkButton = (HyperlinkButton)sender;
                 hyperlinkButton.FontWeight = System.Windows.FontWeights.Normal;
 
                 // Stopping the storyboard returns the animated scale to its base value, so the
@@ -147,8 +146,7 @@ namespace BindingXML
                 //   Display a little animationary business.
 
                 string sampleName = "0";
-                HyperlinkButton hyperlinkButton = new HyperlinkButton();
-                hyperlinkButton = (HyperlinkButton)sender;
+                HyperlinkButton hyperlinkButton = (HyperlinkButton)sender;
                 hyperlinkButton.FontWeight = System.Windows.FontWeights.Bold;
                 // Drops the six-character "Button" prefix to recover linkNo, e.g. "Button3" gives
                 // "3", which then names the matching "Image3". A name shorter than six characters
