@@ -145,18 +145,17 @@ namespace BindingXML
             {
                 //   Display a little animationary business.
 
-                string sampleName = "0";
                 HyperlinkButton hyperlinkButton = (HyperlinkButton)sender;
                 hyperlinkButton.FontWeight = System.Windows.FontWeights.Bold;
                 // Drops the six-character "Button" prefix to recover linkNo, e.g. "Button3" gives
                 // "3", which then names the matching "Image3". A name shorter than six characters
                 // would throw.
-                sampleName = hyperlinkButton.Name.Substring(6, hyperlinkButton.Name.Length - 6);
+                string linkNo = hyperlinkButton.Name.Substring(6, hyperlinkButton.Name.Length - 6);
                 // All three animations are retargeted to the hovered image before Begin, so one
                 // shared storyboard serves every button.
-                samplePointAnim.SetValue(Storyboard.TargetNameProperty, "Image" + sampleName);
-                sampleDoubleAnim1.SetValue(Storyboard.TargetNameProperty, "Image" + sampleName);
-                sampleDoubleAnim2.SetValue(Storyboard.TargetNameProperty, "Image" + sampleName);
+                samplePointAnim.SetValue(Storyboard.TargetNameProperty, "Image" + linkNo);
+                sampleDoubleAnim1.SetValue(Storyboard.TargetNameProperty, "Image" + linkNo);
+                sampleDoubleAnim2.SetValue(Storyboard.TargetNameProperty, "Image" + linkNo);
                 Storyboard1.Begin();
             }
     }
