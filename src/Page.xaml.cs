@@ -70,7 +70,7 @@ namespace BindingXML
                         
                         //  Compose the button. Include a
                         //  border image, text and a hyperlink.
-                        Canvas stackPanelContainer = new Canvas();                       
+                        Canvas buttonCanvas = new Canvas();                       
 
                         Image img = new Image();
                         img.Source = new BitmapImage(new Uri("pencil.jpg", UriKind.Relative));
@@ -104,8 +104,8 @@ namespace BindingXML
                         text1.SetValue(Canvas.LeftProperty, text_x);
                         text1.SetValue(Canvas.TopProperty, y);
 
-                        stackPanelContainer.Children.Add(img);
-                        stackPanelContainer.Children.Add(text1);
+                        buttonCanvas.Children.Add(img);
+                        buttonCanvas.Children.Add(text1);
 
                         HyperlinkButton sampleButton = new HyperlinkButton();
                         sampleButton.TargetName = "_blank";
@@ -125,7 +125,7 @@ namespace BindingXML
                         // Each link sits 20 units below the last: the first at y 40, the second at
                         // 60.
                         y = y + 20;
-                        sampleButton.Content = stackPanelContainer;
+                        sampleButton.Content = buttonCanvas;
 
                         this.LayoutRoot.Children.Add(sampleButton);
                     }
